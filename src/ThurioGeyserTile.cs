@@ -1,0 +1,20 @@
+/// <summary>
+/// Passes true for groundFill to the base, whatever the argument says. Otherwise this defers
+/// entirely to WorldTile.
+/// </summary>
+public class ThurioGeyserTile : WorldTile
+{
+    public ThurioGeyserTile( TILE_TYPE pType, TILE_COLLISION pColType, float pWidth, float pHeight, float pOffsetY, float pThickness, ASSET asset=ASSET.NONE, string id="", float x=0, float y=0, float z=0, float rotX=0, float rotY=0, float rotZ=0, float scale=1.0f, float scaleX=0, float scaleY=0, float scaleZ=0, bool groundFill=true) : base( pType, pColType, pWidth, pHeight, pOffsetY, pThickness, asset, id, x, y, z, rotX, rotY, rotZ, scale, scaleX, scaleY, scaleZ, true)
+    {
+    }
+
+    public override void dispose()
+    {
+        base.dispose();
+    }
+
+    public override void update(float dt)
+    {   
+        base.update(dt);
+    }
+}
