@@ -9,7 +9,7 @@ public class BeakTweakPole : PooledWorldElement
 
 	public bool grabbed;
 
-	public BeakTweakPole(ASSET asset = ASSET.NULL, string id = "", float x = 0, float y = 0, float z = 0, float rotX = 0, float rotY = 0, float rotZ = 0, float scale = 1, float scaleX = 0, float scaleY = 0, float scaleZ = 0)
+	public BeakTweakPole(ASSET asset = ASSET.NONE, string id = "", float x = 0, float y = 0, float z = 0, float rotX = 0, float rotY = 0, float rotZ = 0, float scale = 1, float scaleX = 0, float scaleY = 0, float scaleZ = 0)
 		: base(asset,id,x,y,z,rotX,rotY,rotZ,scale,scaleX,scaleY,scaleZ)
 	{
 		// Placed behind the player; the icon sits in front at -10 and the pole behind at 20.

@@ -222,7 +222,7 @@ public class ButtonBase : Element
     {
         switch (pInput)
         {
-            case INPUT_TYPE.TOUCH:
+            case INPUT_TYPE.INPUT_MOUSE:
                 WMPoint point = pPointer.viewportAtZ(0);
                 _containsInput = testMouseInput(pPointer);
 

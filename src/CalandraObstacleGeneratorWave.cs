@@ -15,7 +15,7 @@ public class CalandraObstacleGeneratorWave : CalandraObstacleGenerator {
 		base.dispose();
 	}
 	
-	protected virtual void _specialObstacleUpdate(Obstacle obs, float dt, Player player, Boomerang boomerang) {
+	protected override void _specialObstacleUpdate(Obstacle obs, float dt, Player player, Boomerang boomerang) {
 		// Range is exclusive of the edge itself, and the obstacle is then moved 100 units past it,
 		// so each one breaks only once.
 		if (obs.pos.x <= _tileGenerator.leftEdge + 100f && obs.pos.x > _tileGenerator.leftEdge) {

@@ -22,9 +22,9 @@ public class CalpurniaPickupGenerator : PickupGenerator
     {
         Pickup pickup = null;
 
-        // Only the MILES and MILES_BLASTBOARD modes can produce a pickup; any other mode spawns
-        // nothing.
-        if (player.mode == PLAYER_MODE.MILES)
+        // Only the MILES_ON_MERC_NORMAL and MILES_BLASTBOARD modes can produce a pickup; any other
+        // mode spawns nothing.
+        if (player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
         {
             // When glow is unlocked it takes 75% of spawns, leaving boost or shield only the
             // remaining 25%.

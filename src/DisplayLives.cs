@@ -10,6 +10,22 @@ public class DisplayLives : DisplayBase
 	private float _maxHealth;
 	private float _targetX;
 
+	/// <summary>
+	/// Health bar that waits off stage on the left and slides in to pX when the player's hp
+	/// changes.
+	/// </summary>
+	public DisplayLives(float pX, float pY, WMTweener pTween) : base(pTween, ASSET.NONE, "DisplayLives", -ConstantsApp.STAGE_WIDTH, pY)
+	{
+		_root.layer = 8;
+
+		// Full health is the 4 hp that World gives the player at the start of each level.
+		_maxHealth = 4;
+		_targetX = pX;
+
+		addElement(new Element(ASSET.mm_hud_health_frame, string.Empty));
+		_bar = addElement(new Element(ASSET.mm_hud_health_fill, string.Empty, 0, 0, -1));
+	}
+
 	protected override void _initData ()
 	{
 	}

@@ -17,7 +17,7 @@ public class DisplayPowerup : DisplayBase
 		_root.layer = 8;
 
 		FONT font = FONT.MilesFontGreen;
-		if(RalnoTec.instance.getInt(CLOUD.INT_PLANET) == (int) PLANET._02_CALANDRA)
+		if(RalnoTec.instance.getInt(CLOUD.INT_PLANET) == (int) PLANET.CALANDRA)
 		{
 			font = FONT.MilesFontYellow;
 		}

@@ -4,7 +4,7 @@ public class DownloadObb : UnityEngine.MonoBehaviour
     {
         // This object survives scene loads so a download started here is not torn down.
         DontDestroyOnLoad (this);
-        if (WorkinmanSettings.IsGoogleBuild())
+        if (MimetiaSettings.IsGoogleBuild())
         {
             if (!GooglePlayDownloader.RunningOnAndroid())
             {

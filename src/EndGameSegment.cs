@@ -13,6 +13,13 @@ public class EndGameSegment : Element
 	
 	protected WMTweener _tween;
 
+	public EndGameSegment(string pId, int pState, WMTweener pTween, EndGameSegmentComplete pComplete) : base(ASSET.NONE, pId)
+	{
+		_state = pState;
+		_tween = pTween;
+		_completeDelegate = pComplete;
+	}
+
 	public override void dispose()
 	{
 		_completeDelegate = null;

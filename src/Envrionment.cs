@@ -421,7 +421,7 @@ public class Envrionment
                                     }
                                 }
                             }
-                            else if (_player.mode != PLAYER_MODE.NORMAL)
+                            else if (_player.mode != PLAYER_MODE.MILES_ON_MERC_NORMAL)
                                 RalnoTec.instance.dispatcher.dispatchEvent(
                                     WMEvent.EventWithKeysAndObjects(EVENT.EVENT_PLAYER_SWITCH_TO_MERC)
                                 );
@@ -446,7 +446,7 @@ public class Envrionment
                                 if (_player.mode == PLAYER_MODE.END_LEVEL)
                                 {
                                 }
-                                else if (_player.mode != PLAYER_MODE.NORMAL)
+                                else if (_player.mode != PLAYER_MODE.MILES_ON_MERC_NORMAL)
                                     RalnoTec.instance.dispatcher.dispatchEvent(
                                         WMEvent.EventWithKeysAndObjects(EVENT.EVENT_PLAYER_SWITCH_TO_MERC)
                                     );
@@ -646,7 +646,7 @@ public class Envrionment
         // The 0.85 scale is reapplied with it.
         if (_player.rotateTo != curSlopeAngle)
         {
-            if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.NORMAL)
+            if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
             {
                 _player.rotateTo = curSlopeAngle;
 
@@ -698,7 +698,7 @@ public class Envrionment
                     _tileGenerator.biomeDistance >= 300)
                     switchToMerc();
             }
-            else if (_player.mode == PLAYER_MODE.NORMAL)
+            else if (_player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
             {
                 _mercLength -= dt * _worldSpeed.x / _unitsToMeters;
 

@@ -290,7 +290,7 @@ public class ObstacleGenerator {
                 _groundObsTimer = 1.5f + UnityEngine.Random.value * 3f;
             }
 
-            if (tile != null && tile.type == WORLD_TILE_TYPE.GROUND) {
+            if (tile != null && tile.colType == TILE_COLLISION.GROUND) {
                 makeGroundObstacle(tile,player);
             }
         }

@@ -1041,7 +1041,7 @@ public class PickupGenerator
 	{
 		Pickup pickup = null;
 
-		if (player.mode == PLAYER_MODE.MILES_ON_MERC)
+		if (player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
 		{
 			if (_mission.type == MISSION_TYPE.DISTANCE || _mission.type == MISSION_TYPE.NONE)
 			{
@@ -1199,7 +1199,7 @@ public class PickupGenerator
 					// A boost or shield powerup is dropped as soon as the player leaves plain
 					// riding, and a heatray when the player leaves all the blastboard-related
 					// modes.
-					if (player.mode != PLAYER_MODE.MILES_ON_MERC)
+					if (player.mode != PLAYER_MODE.MILES_ON_MERC_NORMAL)
 						pickup.pos.x = _tileGenerator.leftEdge;
 				}
 				if (pickup.type == PICKUP_TYPE.POWERUP_HEATRAY && player.mode != PLAYER_MODE.MILES_BLASTBOARD && player.mode != PLAYER_MODE.TRICK_RAMP && player.mode != PLAYER_MODE.MILES_BLASTBOARD_ZIPLINE && player.mode != PLAYER_MODE.MILES_BLASTBOARD_LOOP)

@@ -40,9 +40,9 @@ public class PickupWaterSetpiece : PickupSetpiece
 		// Phase moves at 3 rad/s and wraps at two pi to keep the float small; y bobs ±5 around
 		// -130.
 		_waterSin += dt * 3;
-		if (_waterSin > MathUtil.TWO_PI)
+		if (_waterSin > Mathf.PI * 2)
 		{
-			_waterSin -= MathUtil.TWO_PI;
+			_waterSin -= Mathf.PI * 2;
 		}
 		_water.pos.y = -130 + Mathf.Sin(_waterSin) * 5;
 		_water.renderable.rotationZ = Mathf.Cos(_waterSin) * 0.1f;

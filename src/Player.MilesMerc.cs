@@ -17,7 +17,7 @@ public class PlayerMilesMerc : Player
 
 	protected Element _shield;
 
-	public PlayerMilesMerc(ASSET asset = ASSET.NULL, string id = "", float x = 0, float y = 0, float z = 0, float rotX = 0, float rotY = 0, float rotZ = 0, float scale = 1, float scaleX = 0, float scaleY = 0, float scaleZ = 0)
+	public PlayerMilesMerc(ASSET asset = ASSET.NONE, string id = "", float x = 0, float y = 0, float z = 0, float rotX = 0, float rotY = 0, float rotZ = 0, float scale = 1, float scaleX = 0, float scaleY = 0, float scaleZ = 0)
 		: base(asset,id,x,y,z,rotX,rotY,rotZ,scale,scaleX,scaleY,scaleZ)
 	{
 		renderable.scaleY = renderable.scaleX = 0.85f;

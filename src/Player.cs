@@ -728,7 +728,7 @@ public class Player : GameElement {
 	protected virtual void trickLoopComplete( params object[] pParams )
 	{
 		setState( PLAYER_MODE.MILES_BLASTBOARD );
-		RalnoTec.instance.dispatcher.dispatchEvent( WMEvent.EventWithKeysAndObjects( EVENT.EVENT_BEAK_TWEAK_END ) );
+		RalnoTec.instance.dispatcher.dispatchEvent( WMEvent.EventWithKeysAndObjects( EVENT.EVENT_LOOP_END ) );
 		World.tweener.tween( renderable, 0.5f, WMTweener.dict( PROPERTY.rotationZ, 0 ), true, "bumpOut", 0f, "def" );
 
 		_velocity.y = _maxJumpSpeed;

@@ -337,7 +337,7 @@ public class ScreenAbout : ScreenBase
         
         switch( pPhase)
         {
-            case INPUT_PHASE.END:
+            case INPUT_PHASE.UP:
             switch( pInput)
             {
                 case INPUT_TYPE.INPUT_ESCAPE:

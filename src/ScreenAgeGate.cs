@@ -253,7 +253,7 @@ public class ScreenAgeGate : ScreenBase
         
         switch( pPhase)
         {
-            case INPUT_PHASE.END:
+            case INPUT_PHASE.UP:
             switch( pInput)
             {
                 case INPUT_TYPE.INPUT_ESCAPE:

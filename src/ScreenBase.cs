@@ -14,6 +14,29 @@ public class ScreenBase : Element
 
     // -----------------------------------------------------
 
+    /// <summary>
+    /// Builds the screen and starts opening it, so a new screen reaches OPEN by itself.
+    /// </summary>
+    public ScreenBase(SCREEN pId) : base(ASSET.NONE, pId.ToString())
+    {
+        _id = pId;
+        _tween = new WMTweener();
+
+        // The UI layer: ButtonBase raycasts only layer 8, and addElement copies it to children.
+        root.layer = 8;
+
+        RalnoTec.instance.input.inputEvent += _onEventInput;
+
+        _buildScreen();
+
+        // IN is the field's default value, so the state is moved off it first; setting IN then
+        // runs _openScreen.
+        _state = SCREEN_STATE.NONE;
+        _setState(SCREEN_STATE.IN);
+    }
+
+    // -----------------------------------------------------
+
     public override void dispose()
     {
         RalnoTec.instance.input.inputEvent -= _onEventInput;

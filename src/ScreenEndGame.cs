@@ -59,16 +59,16 @@ public class ScreenEndGame : ScreenBase {
     // record completion time in DMO
     DMOHelper.timingAction(planet.ToString() + "_" + level.ToString(), time);
 
-    // Normal missions always save and count as a win. Other mission types save and unlock only
+    // Endless missions always save and count as a win. Other mission types save and unlock only
     // when BOOL_WON_LAST_GAME is set, and otherwise show the lose tray.
-    if(missionType == MISSION_TYPE.NORMAL) {
+    if(missionType == MISSION_TYPE.ENDLESS) {
       SaveData.instance.completeLevel(RalnoTec.instance.getInt(CLOUD.INT_GAME_LEVEL), glyphs, score, (PLANET)RalnoTec.instance.getInt(CLOUD.INT_PLANET));
 
       RalnoTec.instance.sound.playClip("level_complete");
       RalnoTec.instance.sound.playVO("vo_end_mission_win");
       RalnoTec.instance.sound.playMusic("music_endGame_win", 0.75f);
 
-      if(RalnoTec.instance.getInt(CLOUD.INT_PLANET) == (int)PLANET.CRITTER_CARRIER) {
+      if(RalnoTec.instance.getInt(CLOUD.INT_PLANET) == (int)PLANET.SPACE_SIM) {
         // race score
         _setEndState(END_STATE.SCORE_RACE, true);
       } else {
@@ -526,7 +526,7 @@ public class ScreenEndGame : ScreenBase {
       switch(_state) {
       case SCREEN_STATE.OPEN:
         switch(pPhase) {
-        case INPUT_PHASE.END:
+        case INPUT_PHASE.UP:
           switch(pInput) {
           case INPUT_TYPE.INPUT_ESCAPE:
             _returnToWorldSelect();

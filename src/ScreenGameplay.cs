@@ -107,7 +107,7 @@ public class ScreenGameplay : ScreenBase {
 
 		// Tutorial type is reset to none before DisplayTutorial is built, so a tutorial left over
 		// from an earlier screen does not show.
-		RalnoTec.instance.setInt(CLOUD.INT_TUTORIAL_TYPE, (int)TUTORIAL_TYPE.TUTORIAL_NONE);
+		RalnoTec.instance.setInt(CLOUD.INT_TUTORIAL_TYPE, (int)TUTORIAL_TYPE.NONE);
 		addElement<DisplayTutorial>(new DisplayTutorial
 		(
 			_tween

@@ -81,8 +81,8 @@ public class ScreenIAPInfo : ScreenBase
 
 		switch (pPhase)
 		{
-			// Escape acts on the BEGAN phase only, so one key press closes the screen once.
-			case INPUT_PHASE.BEGAN:
+			// Escape acts on the DOWN phase only, so one key press closes the screen once.
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

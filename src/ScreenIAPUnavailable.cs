@@ -87,7 +87,7 @@ public class ScreenIAPUnavailable : ScreenBase
 
 		switch (pPhase)
 		{
-			case INPUT_PHASE.BEGAN:
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

@@ -117,7 +117,7 @@ public class ScreenIAPUnlocked : ScreenBase
 
 		switch (pPhase)
 		{
-			case INPUT_PHASE.BEGAN:
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

@@ -100,7 +100,7 @@ public class ScreenLeaveApp : ScreenBase
 
 		switch (pPhase)
 		{
-			case INPUT_PHASE.BEGAN:
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

@@ -107,7 +107,7 @@ public class ScreenMilesMessage : ScreenBase
 
 		switch (pPhase)
 		{
-			case INPUT_PHASE.BEGAN:
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

@@ -211,7 +211,7 @@ public class ScreenOptions : ScreenBase
 		switch (pPhase)
 		{
 			// Escape closes options on key-down while this screen is topmost.
-			case INPUT_PHASE.BEGAN:
+			case INPUT_PHASE.DOWN:
 			{
 				switch (pInput)
 				{

@@ -91,7 +91,7 @@ public class ScreenQuitApp : ScreenBase
 
 		switch(pPhase)
 		{
-			case INPUT_PHASE.PHASE_PRESSED:
+			case INPUT_PHASE.DOWN:
 
 				switch(pInput)
 				{

@@ -96,7 +96,7 @@ public class ScreenQuitConfirm : ScreenBase
 
 		switch(pPhase)
 		{
-			case INPUT_PHASE.PHASE_PRESSED:
+			case INPUT_PHASE.DOWN:
 
 				switch(pInput)
 				{

@@ -127,11 +127,11 @@ public class ScreenWorldSelect : ScreenBase
 		_loadingText.renderable.visible = false;
 		
 		_tray = addElement<Element>(new Element(ASSET.NONE, "tray"));
-		_bg = _tray.addElement<Element>(new Element(ASSET.mm_missions_bg_half, 0, 0, 0.0f, 0.0f, 0.0f, 0.0f, 1.01f));
-		_tray.addElement<Element>(new Element(ASSET.watson_crick_screen, 0, + (-ConstantsApp.STAGE_HEIGHT), 5, 0.0f, 0.0f, 0.0f, 1.0f));
-		_leftBug = _bg.addElement<Element>(new Element(ASSET.mm_missions_decal, 0, -100 + 150, -4, 0.0f, 0.0f, 0.0f, 1.0f));
+		_bg = _tray.addElement<Element>(new Element(ASSET.mm_missions_bg_half, "", 0, 0, 0.0f, 0.0f, 0.0f, 0.0f, 1.01f));
+		_tray.addElement<Element>(new Element(ASSET.watson_crick_screen, "", 0, + (-ConstantsApp.STAGE_HEIGHT), 5, 0.0f, 0.0f, 0.0f, 1.0f));
+		_leftBug = _bg.addElement<Element>(new Element(ASSET.mm_missions_decal, "", 0, -100 + 150, -4, 0.0f, 0.0f, 0.0f, 1.0f));
 		_planetName = _leftBug.addElement<TextLocalized>(new TextLocalized("name_thurio", FONT.MilesFontYellow, TextAnchor.MiddleLeft, 0, 0, 0, -60, -280, -3, 0.0f, 0.0f, 0.0f, 1.0f));
-		_hud = _bg.addElement<Element>(new Element(ASSET.mm_missions_console, 0, ConstantsApp.STAGE_CENTER_Y, -6, 0.0f, 0.0f, 0.0f, 1.0f));
+		_hud = _bg.addElement<Element>(new Element(ASSET.mm_missions_console, "", 0, ConstantsApp.STAGE_CENTER_Y, -6, 0.0f, 0.0f, 0.0f, 1.0f));
 		
 		PLANET[] planets = WMUtils.getEnumList<PLANET>();
 		_worlds = new Element[planets.Length];
@@ -246,7 +246,7 @@ public class ScreenWorldSelect : ScreenBase
 					if(SaveData.instance.levelLocked(i, _pl))
 					{
 						_b.disable();
-						_b.addElement<Element>(new Element(_icon, 0, 0, 
+						_b.addElement<Element>(new Element(_icon, "", 0, 0, 
 							-1, 0.0f, 0.0f, 0.0f, 1.0f, 1.0f, 1.0f, 0.0f));
 					}
 					else
@@ -262,13 +262,13 @@ public class ScreenWorldSelect : ScreenBase
 									-1, 0.0f, 0.0f, 0.0f, 0.8f, 0.0f, 0.0f, 0.0f));
 							
 							_ccLockIcon = _b.addElement<Element>(new Element(
-								ASSET.mm_missions_lock, 0, 0, 
+								ASSET.mm_missions_lock, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 0.4f));
 							
 							_ccLockIcon.pos.x = 60;
 							
 							_ccPlayIcon = _b.addElement<Element>(new Element(
-								ASSET.mm_splash_play_icon, 0, 0, 
+								ASSET.mm_splash_play_icon, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 0.5f));
 							
 							
@@ -323,13 +323,13 @@ public class ScreenWorldSelect : ScreenBase
 									-1, 0.0f, 0.0f, 0.0f, 0.8f, 0.0f, 0.0f, 0.0f));
 								
 								_calandraLockIcon = _b.addElement<Element>(new Element(
-								ASSET.mm_missions_lock, 0, 0, 
+								ASSET.mm_missions_lock, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 0.4f));
 								
 								_calandraLockIcon.pos.x = 60;
 								
 								_calandraNumberIcon = _b.addElement<Element>(new Element(
-								_icon, 0, 0, 
+								_icon, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 1.0f));
 								
 								_calcCalandraText();
@@ -360,13 +360,13 @@ public class ScreenWorldSelect : ScreenBase
 									-1, 0.0f, 0.0f, 0.0f, 0.8f, 0.0f, 0.0f, 0.0f));
 								
 								_calpurniaLockIcon = _b.addElement<Element>(new Element(
-								ASSET.mm_missions_lock, 0, 0, 
+								ASSET.mm_missions_lock, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 0.4f));
 								
 								_calpurniaLockIcon.pos.x = 60;
 								
 								_calpurniaNumberIcon = _b.addElement<Element>(new Element(
-								_icon, 0, 0, 
+								_icon, "", 0, 0, 
 								-1, 0.0f, 0.0f, 0.0f, 1.0f));
 								
 								_calcCalpurniaText();
@@ -388,7 +388,7 @@ public class ScreenWorldSelect : ScreenBase
 							else
 							{
 								
-								_b.addElement<Element>(new Element(_icon, _checkIfRightArrow ? -15 : 0, _v, 
+								_b.addElement<Element>(new Element(_icon, "", _checkIfRightArrow ? -15 : 0, _v, 
 									-1, 0.0f, 0.0f, 0.0f, 1.0f));
 							}
 							
@@ -419,7 +419,7 @@ public class ScreenWorldSelect : ScreenBase
 									
 									// Stars stack downward from y = 33.5 in steps of 33.5: 33.5,
 									// 0, -33.5. The first _z of them are filled.
-									_b.addElement<Element>(new Element(_icon, 65, 
+									_b.addElement<Element>(new Element(_icon, "", 65, 
 											_y - (_y * s), 
 											-1, 0.0f, 0.0f, 0.0f, 1.0f));
 								}
@@ -455,14 +455,14 @@ public class ScreenWorldSelect : ScreenBase
 				_missionContainers[p].addElement<TextLocalized>(new TextLocalized("eg_coming_soon", 
 					FONT.MilesFontYellow, TextAnchor.MiddleCenter, 0, 
 					0, 0, 0, 0, 0, 0, 0, 0, 1.0f));
-				_missionContainers[p].addElement<Element>(new Element(ASSET.mm_missions_lock, 250, 0, 
+				_missionContainers[p].addElement<Element>(new Element(ASSET.mm_missions_lock, "", 250, 0, 
 						-1, 0.0f, 0.0f, 0.0f, 0.5f));
 				
 				_missionContainers[p].missionScrollRight 	= 0;
 				_missionContainers[p].missionScrollLeft 	= 0;
 			}		
 		}
-		_activePip = _hud.addElement<Element>(new Element(ASSET.mm_missions_marker, 
+		_activePip = _hud.addElement<Element>(new Element(ASSET.mm_missions_marker, "", 
 			_pipStart, -182, 
 			-2, 0.0f, 0.0f, 0.0f, _WORLD_FULL_SIZE));
 		
@@ -513,7 +513,7 @@ public class ScreenWorldSelect : ScreenBase
 		_missionSpread 		= 700;
 		
 		_missionContainer.pos.y = -98.5f;
-		_missionScroller = _hud.addElement<Element>(new Element(ASSET.mm_missions_scroller, 0, 
+		_missionScroller = _hud.addElement<Element>(new Element(ASSET.mm_missions_scroller, "", 0, 
 				-16, -1, 0.0f, 0.0f, 0.0f, 1.0f));
 		
 		
@@ -617,11 +617,11 @@ public class ScreenWorldSelect : ScreenBase
 	{
 		
 		_worlds[pIndex] = _bg.addElement<Element>
-			(new Element(pAsset, 0, 0, -1, 0.0f, 0.0f, 0.0f, 1.0f));
+			(new Element(pAsset, "", 0, 0, -1, 0.0f, 0.0f, 0.0f, 1.0f));
 			
 		_worlds[pIndex].renderable.visible = false;
 		_worldPips[pIndex] = _hud.addElement<Element>
-			(new Element(ASSET.mm_missions_marker_off, 
+			(new Element(ASSET.mm_missions_marker_off, "", 
 				pPipX, -182, -1, 0.0f, 0.0f, 0.0f, _WORLD_FULL_SIZE));
 			
 				
@@ -634,7 +634,7 @@ public class ScreenWorldSelect : ScreenBase
 		_worlds[pIndex].renderable.visible = false;
 		
 		_ccPlanet = _worlds[pIndex].addElement<Element>
-			(new Element(pAsset, 0, 0, -2));
+			(new Element(pAsset, "", 0, 0, -2));
 		
 		_ccLeaderboard = _worlds[pIndex].addElement<MissionSelectLeadearboard>
 			(new MissionSelectLeadearboard(0, 55));
@@ -642,7 +642,7 @@ public class ScreenWorldSelect : ScreenBase
 		
 		_ccLeaderboard.renderable.visible = false;
 		_worldPips[pIndex] = _hud.addElement<Element>
-			(new Element(ASSET.mm_missions_marker_off, 
+			(new Element(ASSET.mm_missions_marker_off, "", 
 				pPipX, -182, -1, 0.0f, 0.0f, 0.0f, _WORLD_FULL_SIZE));
 	}
 	
@@ -712,8 +712,7 @@ public class ScreenWorldSelect : ScreenBase
 			// cases the PRE_DIALOGUE timer in update advances instead.
 			if(!_level1 && !RalnoTec.instance.getBool(CLOUD.BOOL_SOUND_OFF))
 			{
-				if(_planet != PLANET.NONE &&
-					_planet != PLANET.CALANDRA && _planet != PLANET.CALPURNIA)
+				if(_planet != PLANET.CALANDRA && _planet != PLANET.CALPURNIA)
 				{
 					
 					// The state changes before the listener is added; the handler acts only in
@@ -1015,7 +1014,7 @@ public class ScreenWorldSelect : ScreenBase
 		{
 			if(RalnoTec.instance.getBool(CLOUD.BOOL_IAP_AVAILABLE))
 			{
-				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_GAME);
+				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_IAP_CC_UNLOCK);
 				ConstantsApp.dispatchFlowEvent(FLOW.FLOW_OPEN_AGE_GATE);
 			}
 			else
@@ -1030,7 +1029,7 @@ public class ScreenWorldSelect : ScreenBase
 		{
 			if(RalnoTec.instance.getBool(CLOUD.BOOL_IAP_AVAILABLE))
 			{
-				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_CALANDRA_INAPP_BUY);
+				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_IAP_CALANDRA_UNLOCK);
 				ConstantsApp.dispatchFlowEvent(FLOW.FLOW_OPEN_AGE_GATE);
 			}
 			else
@@ -1045,7 +1044,7 @@ public class ScreenWorldSelect : ScreenBase
 		{
 			if(RalnoTec.instance.getBool(CLOUD.BOOL_IAP_AVAILABLE))
 			{
-				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_CALPURNIA_INAPP_BUY);
+				RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_IAP_CALPURNIA_UNLOCK);
 				ConstantsApp.dispatchFlowEvent(FLOW.FLOW_OPEN_AGE_GATE);
 			}
 			else
@@ -1089,7 +1088,7 @@ public class ScreenWorldSelect : ScreenBase
 		if(!_isOnTop || _state != SCREEN_STATE.OPEN)
 			return;
 		
-		RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_PARENTS);
+		RalnoTec.instance.setInt(CLOUD.INT_AGE_GATE_FLOW, (int)FLOW.FLOW_OPEN_ABOUT);
 		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_OPEN_AGE_GATE);
 	}
 	

@@ -96,8 +96,8 @@ public class SimExtendObs : Obstacle
 		float radius = 50;
 
         // The 90 degree offset lines the sample axis up with the ends' local y axis.
-        float sin = Mathf.Sin( ( _holder.renderable.rotationZ * Machine.DEGTORAD ) + Mathf.PI / 2 );
-        float cos = Mathf.Cos( ( _holder.renderable.rotationZ * Machine.DEGTORAD ) + Mathf.PI / 2 );
+        float sin = Mathf.Sin( ( _holder.renderable.rotationZ * Mathf.PI / 180 ) + Mathf.PI / 2 );
+        float cos = Mathf.Cos( ( _holder.renderable.rotationZ * Mathf.PI / 180 ) + Mathf.PI / 2 );
 
 		float checks = 5;
 

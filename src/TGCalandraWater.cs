@@ -101,10 +101,10 @@ public class TGCalandraWater : TGCalandraBasic
 			// special check for geyser
 			if (biome != BIOME.TRANSITION_FLAT
 				&& !_splitPath
-				&& _specialTileDist <= _specialTileDist * 0.25f && _mode == IN_WORLD_MODE.NORMAL &&
+				&& _specialTileDist <= _specialTileDist * 0.25f && _mode == TILE_MODE.MERC &&
 				_spawnGeyserCooldown <= 0.0f)
 			{
-				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.EMMETT)
+				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
 				{
 					// A geyser resets the full special distance and blocks further geysers for
 					// 2000 units of travel.
@@ -164,9 +164,9 @@ public class TGCalandraWater : TGCalandraBasic
 				addParticle(particle);
 			}
 			
-			// Lift applies only to Emmett within a quarter tile width of the centre, e.g. width
-			// 200 gives ±50.
-			if (_player.mode == PLAYER_MODE.EMMETT && Math.Abs(_player.pos.x - tile.pos.x) < tile.width * 0.25)
+			// Lift applies only in normal mode within a quarter tile width of the centre, e.g.
+			// width 200 gives ±50.
+			if (_player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL && Math.Abs(_player.pos.x - tile.pos.x) < tile.width * 0.25)
 			{
 				_player.overGeyser(tile.pos.y, 275.0f, 300.0f, false);
 			}

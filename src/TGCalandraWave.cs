@@ -151,4 +151,13 @@ public class TGCalandraWave : TGCalandraWater
 		// Wave starts at x -400, behind the player.
 		_wave = _elementManager.addElement<TidalWave>(new TidalWave(ASSET.NONE, "tidal_wave", -400.0f, -530.0f, 7.0f, 0, 0, 0, 1, 0, 0, 0, true));
 	}
+
+	/// <summary>
+	/// OVERRIDE makeObstacleGenerator: the wave smashes obstacles as they near the left edge
+	/// </summary>
+	protected override void makeObstacleGenerator(Transform parentTransform, ElementManager elementManager, WMPoint worldSpeed, Mission mission)
+	{
+		_obstacles = new CalandraObstacleGeneratorWave(this, elementManager, worldSpeed, mission);
+		_obstacles.buildEntities(parentTransform);
+	}
 }

@@ -81,8 +81,8 @@ public class TGSpaceSim : TileGenerator
 		if (next == TILE_TYPE.FLAT) {
 			// _specialTileDist <= _specialTileDist * 0.25 holds only when the distance is zero or
 			// negative, so a geyser is considered only after the special-tile distance runs out.
-			if (biome != BIOME.TRANSITION_FLAT && !_splitPath && _specialTileDist <= _specialTileDist * 0.25f && _mode == GAME_MODE.GAME ) {
-				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_NORMAL) {
+			if (biome != BIOME.TRANSITION_FLAT && !_splitPath && _specialTileDist <= _specialTileDist * 0.25f && _mode == TILE_MODE.MERC ) {
+				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL) {
 					if (_spawnGeyserCooldown <= 0) {
 						_specialTileDist = _specialTileDistMax;
 						// After a geyser, at least 2000 units of travel must pass before the next
@@ -126,7 +126,7 @@ public class TGSpaceSim : TileGenerator
 	{
 		// Boost rings need normal mode, a spent ring distance, and a last tile not already used
 		// for a special feature.
-		if (_player.mode == PLAYER_MODE.MILES_NORMAL && _boostRingSpawnDist <= 0 && !_lastTile.hasSpecialFeature ) {
+		if (_player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL && _boostRingSpawnDist <= 0 && !_lastTile.hasSpecialFeature ) {
 			// These gaps are widened to 2560–3072 units so that the three rings, spaced 650 apart
 			// from 455, fit over them.
 			_gapDist = 2560 + UnityEngine.Random.value * 512;
@@ -161,7 +161,7 @@ public class TGSpaceSim : TileGenerator
 
 	protected virtual void updateBoostRing(float dt, Player player)
 	{
-		if (_player.mode == PLAYER_MODE.MILES_NORMAL) {
+		if (_player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL) {
 			// The flag is named inversely: it stays true only when no ring is active. The ring
 			// distance counts down only then, so a new set cannot be scheduled while rings are
 			// still out.
@@ -331,7 +331,7 @@ public class TGSpaceSim : TileGenerator
 
 		// The geyser lifts the player only within the middle half of its width (±25% of the
 		// width), and only in normal mode.
-		if (tile.type == TILE_TYPE.GEYSER && _player.mode == PLAYER_MODE.MILES_NORMAL && Mathf.Abs(_player.pos.x - tile.pos.x) < tile.width * 0.25f ) {
+		if (tile.type == TILE_TYPE.GEYSER && _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL && Mathf.Abs(_player.pos.x - tile.pos.x) < tile.width * 0.25f ) {
 			_player.overGeyser( tile.pos.y, 350, 365, true );
 		}
 	}

@@ -58,12 +58,12 @@ public class TGThurioGeyser : TGThurioBasic
 			biome != BIOME.TRANSITION_FLAT &&
 			!_splitPath &&
 			_specialTileDist <= _specialTileDist * 0.25f &&
-			 _mode == TILE_MODE.NORMAL &&
+			 _mode == TILE_MODE.MERC &&
 			_spawnGeyserCooldown <= 0 )
 		{
 			// Geysers appear only while the player is in normal or blastboard mode.
 			if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD ||
-			    _player.mode == PLAYER_MODE.NORMAL)
+			    _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)
 			{
 				_specialTileDist = _specialTileDistMax;
 				_spawnGeyserCooldown = 2000;
@@ -148,7 +148,7 @@ public class TGThurioGeyser : TGThurioBasic
 			
 			// The geyser lifts a normal-mode player only within a quarter tile width of its
 			// centre.
-			if ( _player.mode == PLAYER_MODE.NORMAL &&
+			if ( _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL &&
 				Mathf.Abs( _player.pos.x - tile.pos.x ) < tile.width * 0.25 )
 			{
 				_player.overGeyser(tile.pos.y, 200, 300);

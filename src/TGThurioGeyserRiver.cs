@@ -67,7 +67,7 @@ public class TGThurioGeyserRiver : TGThurioGeyser
 		base.specialTileUpdate(tile, dt, worldSpeed);
 		if ( tile.type == TILE_TYPE.RIVER )
 		{
-			if ( _player.mode == PLAYER_MODE.NORMAL ||
+			if ( _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL ||
 				_player.mode == PLAYER_MODE.MILES_BLASTBOARD )
 			{
 				// The river only hits a grounded, vulnerable player within a fifth of a tile width

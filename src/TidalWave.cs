@@ -39,12 +39,12 @@ public class TidalWave : Element {
 		// Both phases wrap at 2π, which keeps the sine inputs small. The wobble runs slowly at 3
 		// rad/s and the scale pulse quickly at 10 rad/s.
 		_sin1 += dt * 3.0f;
-		if (_sin1 > Const.PI2) {
-			_sin1 -= Const.PI2;
+		if (_sin1 > Mathf.PI * 2) {
+			_sin1 -= Mathf.PI * 2;
 		}
 		_sin2 += dt * 10.0f;
-		if (_sin2 > Const.PI2) {
-			_sin2 -= Const.PI2;
+		if (_sin2 > Mathf.PI * 2) {
+			_sin2 -= Mathf.PI * 2;
 		}
 
 		// Zero at world speed 450. Faster speeds shift the particles left, for example 550 gives
