@@ -104,7 +104,7 @@ public class Main : MonoBehaviour
 		RalnoTec.instance.setBool( CLOUD.BOOL_IAP_AVAILABLE, false );
 		Debug.Log( "[Main](_onIapNotSuppored) IAP NOT SUPPORTED! " );
 		bool iapUnlocked = IAPPurchases.checkIAPUnlocks();
-		Debug.Log( "[Main](_onIapSuppored)IAP UNLOCKED?: " + iapUnlocked );
+		Debug.Log( "[Main](_onIapNotSuppored)IAP UNLOCKED?: " + iapUnlocked );
 	}
 
 	protected void _onIapSuppored() 

@@ -105,7 +105,7 @@ public class ScreenIAPUnlocked : ScreenBase
 	 	// Clicks are ignored during open and close tweens or when another screen is on top.
 	 	if (!_isOnTop || _state != SCREEN_STATE.OPEN) return;
 		RalnoTec.instance.sound.playClip("button_click", 1, true, false);
-		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_CLOSE_IAP_INFO);
+		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_CLOSE_IAP_UNLOCKED);
 	}
 
 	//--------------------------------------

@@ -90,8 +90,12 @@ public class ScreenSplash : ScreenBase
 					case INPUT_TYPE.INPUT_ESCAPE:
 					{
 						// Escape on the splash asks for the leave-app dialog rather than quitting
-						// directly.
-						RalnoTec.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.EVENT_FLOW, "id", FLOW.FLOW_OPEN_QUIT_APP_CONFIRM));
+						// directly. Key-down only, so the release of the Escape that came back
+						// from world select does not ask.
+						if(pPhase == INPUT_PHASE.DOWN)
+						{
+							RalnoTec.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.EVENT_FLOW, "id", FLOW.FLOW_OPEN_QUIT_APP_CONFIRM));
+						}
 					}
 					break;
 

@@ -555,6 +555,10 @@ public class ScreenWorldSelect : ScreenBase
 		
 		
 		_checkCCIn();
+		
+		// The decal and the settings buttons are placed by the resize handler, which runs only
+		// when the screen size changes; place them now for the size the screen starts at.
+		_onViewportResize();
 	}
 	
 	private void _calcCalandraText()

@@ -87,7 +87,7 @@ public class TileGenerator
 
 		// The player runs at x 0; tiles spawn past the right edge and are culled past the left.
 		_leftEdge = -700;
-		_rightEdge = 1500;
+		_rightEdge = 1200;
 		// y grows downward: the ceiling is the top line, the ground the pit line below all tiles.
 		_ceiling = -1000;
 		_ground = 0;
@@ -319,14 +319,15 @@ public class TileGenerator
 		updateSpawnCooldowns(dt, worldSpeed);
 		_updateBiome(dt, worldSpeed);
 
-		// Tiles are plain elements, so they are scrolled, updated and drawn here.
+		// Tiles are plain elements, so they are scrolled, updated and drawn here. The last tile
+		// stays, since a gap wider than the screen is measured from it.
 		for (int i = _activeTiles.Count - 1; i >= 0; i--)
 		{
 			WorldTile tile = _activeTiles[i];
 			tile.pos.x -= worldSpeed.x * dt;
 			tile.update(dt);
 			specialTileUpdate(tile, dt, worldSpeed);
-			if (tile.pos.x + tile.rightX < _leftEdge)
+			if (tile.pos.x + tile.rightX < _leftEdge && tile != _lastTile)
 			{
 				tile.renderable.visible = false;
 				_activeTiles.RemoveAt(i);
@@ -625,7 +626,6 @@ public class TileGenerator
 
 			_spawnLoopCooldown = _specialTileDistMax * 2;
 			_specialTileDist = _specialTileDistMax;
-			_debugText.setText("loop!");
 			_pickups.loop(loop);
 			_obstacles.loop(loop);
 		}
@@ -634,7 +634,6 @@ public class TileGenerator
 			_splitPath = true;
 			_splitPathDist = _splitPathDistMax;
 			_spawnSplitPathCooldown = _specialTileDistMax * 2;
-			_debugText.setText("split path!");
 		}
 		else if (_tilesByType.ContainsKey(TILE_TYPE.PLATEAU_SMALL) && Random.value < _plateauChance)
 		{
