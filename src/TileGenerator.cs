@@ -1063,14 +1063,15 @@ public class TileGenerator
 	}
 
 	/// <summary>
-	/// _ceiling, or the lowest set piece roof above the body.
+	/// _ceiling, or the lowest set piece roof above the body. A body below the pit line (a player
+	/// hidden while respawning) is under no roof, or a set piece's ground would hold it down there.
 	/// </summary>
 	public float getCeiling(float x, float y)
 	{
 		float ceiling = _ceiling;
 		foreach (WorldTile tile in _activeTiles)
 		{
-			if (tile is SetPiece && x > tile.pos.x + tile.leftX && x < tile.pos.x + tile.rightX)
+			if (tile is SetPiece && y < _ground && x > tile.pos.x + tile.leftX && x < tile.pos.x + tile.rightX)
 			{
 				ceiling = Mathf.Max(ceiling, ((SetPiece)tile).getCeiling(x, y));
 			}
@@ -1096,9 +1097,16 @@ public class TileGenerator
 		_player.respawn(_floorTile != null ? floor : 0);
 	}
 
+	/// <summary>
+	/// A player who is dying or ending the level plays that out at the pit line instead of
+	/// respawning.
+	/// </summary>
 	public void playerHitGround()
 	{
-		_player.respawn(0);
+		if (_player.mode != PLAYER_MODE.DIE && _player.mode != PLAYER_MODE.END_LEVEL && _player.mode != PLAYER_MODE.END_LEVEL_LORETTA)
+		{
+			_player.respawn(0);
+		}
 	}
 
 	#endregion

@@ -56,6 +56,8 @@ public class Launch
 		_set( typeof( WMPointer ), "_uiCamera", null );
 		_set( typeof( WMAssetManager ), "_STAGE_LOADING", true );
 		_set( typeof( ConstantsApp ), "_pauseTracker", 0 );
+		Soomla.Store.StoreEvents.OnBillingSupported		= delegate { };
+		Soomla.Store.StoreEvents.OnBillingNotSupported	= delegate { };
 		ConstantsApp.STAGE_WIDTH		= 960;
 		ConstantsApp.STAGE_HEIGHT		= 560;
 		ConstantsApp.OPTION_INFINITY_HEALTH	= false;
