@@ -1,119 +1,26 @@
 using UnityEngine;
-using Soomla.Store;
 
 /// <summary>
-/// Offer to buy Cosmic Chase, or the pack of all three paid planets: a screenshot and a price
-/// button for each (the button's data is the store item id), and a back button. A finished
-/// purchase updates the unlock flags, logs the payment and shows the unlocked notice; a cancelled
-/// one leaves the offer open.
+/// Offer to buy Cosmic Chase, or the pack of all three paid planets.
 /// </summary>
-public class ScreenIAPCosmicChaseUnlock : ScreenBase 
+public class ScreenIAPCosmicChaseUnlock : ScreenIAPUnlock 
 {
-	//-- Display Ojbects ---------------------------
-	private Element m_tray;
-
 	//== Screen Functions ===================================================================
 	public ScreenIAPCosmicChaseUnlock(SCREEN pId) : base(pId)
-	{ }
-
-	//--------------------------------------
-	public override void dispose()
 	{
-		StoreEvents.OnItemPurchased -= _onItemPurchased;
-		base.dispose();
+		_closeFlow = FLOW.FLOW_CLOSE_IAP_CC_UNLOCK;
 	}
 
 	//--------------------------------------
-	protected override void _buildScreen()
+	protected override void _buildOffers()
 	{
-		m_tray 		= addElement(new Element(			ASSET.NONE,						"IAPUnlockTray", 0, -20, 0, 0, 0, 0, 1f, 0, 0, 0));  
-		Element back= m_tray.addElement( new Element(	ASSET.mm_end_full_backing,		string.Empty ));
-		
-		m_tray.addElement(new TextLocalized(		"iap_unlock_cc_header",FONT.MilesFontGreen, TextAnchor.MiddleCenter, 0, 0, 0, 0, -164, -2, 0, 0, 0, .6f ));
+		_addHeader("iap_unlock_cc_header");
 		
 		// Cosmic Chase on the left, the three-planet pack on the right.
 		float posX = 170;
 		
-		m_tray.addElement(new Element(				ASSET.iap_cosmicchase_screenshot,	string.Empty, -posX, -20, -2 ));
-		ButtonBase b = back.addElement(new ButtonBase(_tween, IAPPurchases.IAP_CC_UNLOCK, ASSET.iap_price_button, string.Empty, -posX, 140, -1, 0, 0, 0, 1 ));
-		b.dispatcher.addEventListener(EVENT.CLICK, 				_onButtonBuyClick);
-		b.addElement(new TextElement(				IAPPurchases.getCCUnlockCost(), FONT.MilesFontGreen, TextAnchor.MiddleCenter, 0, 0, 0, 0, 0, -1, 0, 0, 0, .5f ));
-		
-		m_tray.addElement(new Element(				ASSET.iap_pack_screenshot,		string.Empty, posX, -20, -2 ));
+		_addOffer(IAPPurchases.IAP_CC_UNLOCK, ASSET.iap_cosmicchase_screenshot, ASSET.iap_price_button, IAPPurchases.getCCUnlockCost(), -posX);
+		_addOffer(IAPPurchases.IAP_BUY3_UNLOCK, ASSET.iap_pack_screenshot, ASSET.iap_large_button, IAPPurchases.getBuy3UnlockCost(), posX);
 		m_tray.addElement(new TextLocalized(		"iap_unlock_pack",FONT.MilesFontGreen, TextAnchor.MiddleCenter, 0, 0, 0, posX, 75, -3, 0, 0, 0, .4f ));
-		ButtonBase p = back.addElement(new ButtonBase(_tween, IAPPurchases.IAP_BUY3_UNLOCK, ASSET.iap_large_button, string.Empty, posX, 140, -1, 0, 0, 0, 1 ));
-		p.dispatcher.addEventListener(EVENT.CLICK, 				_onButtonBuyClick);
-		p.addElement(new TextElement(				IAPPurchases.getBuy3UnlockCost(), FONT.MilesFontGreen, TextAnchor.MiddleCenter, 0, 0, 0, 0, 0, -1, 0, 0, 0, .5f ));
-		
-		ButtonBase a = back.addElement(new ButtonBase(_tween, null, ASSET.mm_info_quit, string.Empty, 340, -245, -1, 0, 0, 0, 1 ));
-		a.dispatcher.addEventListener(EVENT.CLICK, 				_onButtonBackClick);
-		
-		StoreEvents.OnItemPurchased += _onItemPurchased;
-	}
-
-	protected override void _onViewportResize()
-	{
-	}
-
-	//--------------------------------------
-	protected override void _openScreen()
-	{
-		RalnoTec.instance.sound.playClip("screen_open", 1, true, false);
-		WMTweenUtils.easeBounceIn(m_tray, _tween, true, 0).onComplete(_onOpenComplete);
-	}
-
-	//--------------------------------------
-	protected override void _closeScreen()
-	{
-		RalnoTec.instance.sound.playClip("screen_close", 1, true, false);
-		WMTweenUtils.easeBounceOut(m_tray, _tween, false, 0).onComplete(_onCloseComplete);
-	}
-
-	//--------------------------------------
-	private void _onButtonBuyClick(WMEvent pEvent)
-	{
-	 	if (!_isOnTop || _state != SCREEN_STATE.OPEN) return;
-		RalnoTec.instance.sound.playClip("button_click", 1, true, false);
-		StoreInventory.BuyItem(pEvent.data.getString("data"));
-	}
-
-	//--------------------------------------
-	private void _onButtonBackClick(WMEvent pEvent)
-	{
-	 	if (!_isOnTop || _state != SCREEN_STATE.OPEN) return;
-		RalnoTec.instance.sound.playClip("button_click", 1, true, false);
-		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_CLOSE_IAP_CC_UNLOCK);
-	}
-
-	//--------------------------------------
-	private void _onItemPurchased(PurchasableVirtualItem pItem, string pPayload)
-	{
-		if (pItem.ItemId != IAPPurchases.IAP_CC_UNLOCK && pItem.ItemId != IAPPurchases.IAP_BUY3_UNLOCK) return;
-		
-		IAPPurchases.checkIAPUnlocks();
-		DMOHelper.paymentAction(((PurchaseWithMarket)pItem.PurchaseType).MarketItem.Price.ToString(), pItem.ItemId, "durable");
-		
-		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_CLOSE_IAP_CC_UNLOCK);
-		ConstantsApp.dispatchFlowEvent(FLOW.FLOW_OPEN_IAP_UNLOCKED);
-	}
-
-	//--------------------------------------
-	protected override void _onEventInput(INPUT_TYPE pInput, INPUT_PHASE pPhase, WMPointer pPointer)
-	{
-		if (!_isOnTop) return;
-
-		switch (pPhase)
-		{
-			// Key-down only, so one key press closes the screen once.
-			case INPUT_PHASE.DOWN:
-			{
-				switch (pInput)
-				{
-					case INPUT_TYPE.INPUT_ESCAPE:
-						ConstantsApp.dispatchFlowEvent(FLOW.FLOW_CLOSE_IAP_CC_UNLOCK);
-					break;
-				}
-			} break;
-		}
 	}
 }
