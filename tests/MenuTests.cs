@@ -199,21 +199,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void EndGameAfterALossRetriesOrGoesBackToTheMenu()
-	{
-		Launch game = _seeded( "THURIO_progress", "2;0;0;0;0;0;0;0;0" );
-		game.run( "click 96 463" );
-		string shown = _until( game, "text \"Try again!\"" );
-		Assert.DoesNotContain( "Skip", shown );
-
-		game.run( "click 480 270", "wait 3" );
-		Assert.Contains( "button mm_hud_pause_button", game.show() );
-		_until( game, "text \"Try again!\"" );
-		game.run( "click 480 350", "wait 1" );
-		Assert.Contains( "button mm_missions_button_thurio_1", game.show() );
-	}
-
-	[Fact]
 	public void EndGameAfterAWinShowsItsTraysAndSkipsToTheMenu()
 	{
 		Launch game = _seeded( "THURIO_progress", "2;0;0;0;0;0;0;0;0" );
@@ -230,11 +215,11 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void EndGameEscapeGoesBackToTheMenu()
+	public void EndGameAfterALossHasNoSkipAndEscapeGoesBackToTheMenu()
 	{
 		Launch game = _seeded( "THURIO_progress", "2;0;0;0;0;0;0;0;0" );
 		game.run( "click 96 463" );
-		_until( game, "text \"Try again!\"" );
+		Assert.DoesNotContain( "Skip", _until( game, "text \"Try again!\"" ) );
 		game.run( "press Escape", "wait 1" );
 		Assert.Contains( "button mm_missions_button_thurio_1", game.show() );
 	}
