@@ -89,9 +89,13 @@ public class TileGenerator
 		_leftEdge = -700;
 		_rightEdge = 1200;
 		// y grows downward: the ceiling is the top line, the ground the pit line below all tiles.
+		// A slope may still climb about 170 from _maxTileY, so the highest ground (-370) stays
+		// below boost flight's floor (-400) and a board double jump from it rises in full under
+		// the rider's ceiling clamp (-862.5). The ground puts the lowest tile height below
+		// TGCalandraWave's highest (_ceiling + 700), and a body falling into a pit past y 0.
 		_ceiling = -1000;
-		_ground = 0;
-		_maxTileY = _ceiling + 400;
+		_ground = 150;
+		_maxTileY = _ceiling + 800;
 		_minTileY = _ground - 300;
 
 		_biome = _lastBiome = BIOME.BALANCED;

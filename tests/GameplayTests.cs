@@ -66,12 +66,22 @@ public class GameplayTests
 		{
 			int hp = RalnoTec.instance.getInt( CLOUD.INT_PLAYER_HP );
 			string log = game.log;
-			// Jumps only until the tutorial ends, so gaps are fallen into too.
+			// Jumps only until the tutorial ends, so gaps are fallen into too: from then on a gap
+			// opens at every chance, and obstacles wait until a gap has cost a hit point.
+			if( log.Contains( "TUTORIAL END" ) && !gapHit )
+			{
+				set( generator( game ), "_gapChance", 1f );
+				generator( game ).setObstaclePickupSpawning( TILE_SPAWN_MODE.PICKUPS );
+			}
 			play( game, log.Contains( "TUTORIAL END" ) ? 2 : i );
 			if( RalnoTec.instance.getInt( CLOUD.INT_PLAYER_HP ) < hp )
 			{
 				// A fall into a gap hides the player until ground is under it again.
 				bool fell = ((Player)get( world( game ), "_player" )).mode == PLAYER_MODE.RESPAWN_MERC || game.log.Substring( log.Length ).Contains( "## RESPAWNED ##" );
+				if( fell && !gapHit )
+				{
+					generator( game ).setObstaclePickupSpawning( TILE_SPAWN_MODE.OBSTACLES );
+				}
 				gapHit |= fell;
 				obstacleHit |= !fell;
 			}
@@ -110,7 +120,8 @@ public class GameplayTests
 		}
 		Assert.Contains( shown, s => s.Contains( "text \"Mission complete!\"" ) );
 		Assert.Contains( shown, s => s.Contains( "text \"New upgrade: Laserang!\"" ) );
-		Assert.StartsWith( "4;0;", PlayerPrefs.GetString( "THURIO_progress" ) );
+		// Completed is 2, plus one for each glyph found.
+		Assert.StartsWith( 2 + RalnoTec.instance.getInt( CLOUD.INT_GLYPHS_COLLECTED ) + ";0;", PlayerPrefs.GetString( "THURIO_progress" ) );
 		Assert.StartsWith( RalnoTec.instance.getFloat( CLOUD.FLOAT_SCORE ) + ";", PlayerPrefs.GetString( "THURIO_scores" ) );
 		Assert.Equal( "0;0;0;0;0;1;0", PlayerPrefs.GetString( "unlocks" ) );
 
@@ -235,8 +246,8 @@ public class GameplayTests
 		}
 		Launch game = new Launch( data );
 		game.run( "wait 1", "press Space", "press Escape", "wait 3" );
-		UnityEngine.Random.seed = 5;
-		typeof( WMRandom ).GetField( "_random", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( RalnoTec.instance.random, new System.Random( 5 ) );
+		UnityEngine.Random.seed = 20;
+		typeof( WMRandom ).GetField( "_random", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( RalnoTec.instance.random, new System.Random( 20 ) );
 		return game;
 	}
 

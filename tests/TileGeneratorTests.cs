@@ -1,5 +1,6 @@
 // Rules of the tile generator that the gameplay jobs rest on, checked in running Thurio levels
 // started from world select; private state is read by reflection only where no getter shows it.
+using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -165,6 +166,44 @@ public class TileGeneratorTests
 		player.die();
 		GameplayTests.generator( again ).playerHitGround();
 		Assert.Equal( PLAYER_MODE.DIE, player.mode );
+	}
+
+	[Fact]
+	public void ADoubleJumpFromTheHighestTileTheGeneratorMakesRisesAsFarAsFromLowGround()
+	{
+		Launch game = _level( 9 );
+		ConstantsApp.OPTION_INFINITY_HEALTH = true;
+		TileGenerator tiles = GameplayTests.generator( game );
+		object world = GameplayTests.world( game );
+		// A slope may still climb from _maxTileY, so the highest tile is one slope above it.
+		float highest = (float)GameplayTests.get( tiles, "_maxTileY" ) + ((Dictionary<TILE_TYPE, WorldTile[]>)GameplayTests.get( tiles, "_tilesByType" ))[TILE_TYPE.SLOPE_UP][0].height;
+		Func<Player> rider = () => (Player)GameplayTests.get( world, "_player" );
+		// The floor of the flat tile the board rider stands on.
+		Func<float> standing = () => rider().mode == PLAYER_MODE.MILES_BLASTBOARD && rider().onGround && tiles.getTileBelow( rider().pos.x, rider().pos.y )?.type == TILE_TYPE.FLAT ? (float)GameplayTests.get( world, "_playerFloor" ) : float.NaN;
+
+		for( int i = 0; i < 20000 && !( Math.Abs( standing() - highest ) < 0.5f ); i++ )
+		{
+			game.runner.frames( 1 );
+		}
+		Assert.Equal( highest, standing(), 1 );
+		float high = _doubleJump( game, rider() );
+		_until( game, () => standing() > highest + 150 );
+		float low = _doubleJump( game, rider() );
+		Assert.True( low > 350 );
+		Assert.Equal( low, high, 1 );
+	}
+
+	/// <summary>
+	/// Jumps, jumps again at the top, and returns how far the rider rose.
+	/// </summary>
+	private static float _doubleJump( Launch pGame, Player pPlayer )
+	{
+		float rest = pPlayer.pos.y;
+		pGame.run( "press Space" );
+		_until( pGame, () => pPlayer.velocity.y >= 0 );
+		pGame.run( "press Space" );
+		_until( pGame, () => pPlayer.velocity.y >= 0 );
+		return rest - pPlayer.pos.y;
 	}
 
 	/// <summary>
