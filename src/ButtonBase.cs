@@ -171,8 +171,8 @@ public class ButtonBase : Element
     }
 
     /// <summary>
-    /// Each call adds another Rigidbody and BoxCollider to the root, and all of them end up in
-    /// _colliders.
+    /// Each call adds another BoxCollider to the root, reusing any Rigidbody already there, and all
+    /// colliders end up in _colliders.
     /// </summary>
     public void customHitBox(float pX, float pY)
     {
@@ -180,7 +180,9 @@ public class ButtonBase : Element
         _hitRectH = pY;
 
         // Create important physics components for picking
-        Rigidbody rigid = _root.AddComponent<Rigidbody>();
+        Rigidbody rigid = _root.GetComponent<Rigidbody>();
+        if (rigid == null)
+            rigid = _root.AddComponent<Rigidbody>();
         rigid.useGravity = false;
         rigid.isKinematic = true;
 
