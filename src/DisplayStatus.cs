@@ -105,8 +105,12 @@ public class DisplayStatus : DisplayBase
 	/// </summary>
 	private void _displayIcon(Element pPowerupIcon, float pPowerupTime)
 	{
-		// If another icon was already current it is not hidden here, so its last visibility state
-		// stays on screen.
+		// If another icon was already current it is hidden here, so only the new icon stays on
+		// screen.
+		if (_currentpowerupIcon != null)
+		{
+			_currentpowerupIcon.renderable.visible = false;
+		}
 		_currentpowerupIcon = pPowerupIcon;
 		_currentpowerupIcon.renderable.visible = true;
 		
