@@ -48,7 +48,7 @@ public class ElementCache<T> where T : ICacheableElement, new()
             // With pAmt of 0 or less, the loop fills up to _initFill in one call. With a positive
             // pAmt it adds at most pAmt elements, then returns false, so filling can be spread
             // over several frames.
-            if(pAmt > 0 && pAmt-- == 0)
+            if(pAmt > 0 && --pAmt == 0)
             {
                 return false;
             }
