@@ -75,15 +75,19 @@ public class MaskTintEffect : MonoBehaviour
 
             __mat = null;
         }
-        // The buffer is created only in Start, so disabling before Start has run would find it
+    }
+
+    void OnDestroy()
+    {
+        // The buffer is created only in Start, so destroying before Start has run would find it
         // null.
         _maskBuffer.Release();
         DestroyImmediate(_maskBuffer);
     }
 
     /// <summary>
-    /// The mask pass reads _FilterTex and also writes to filterBuffer; the result is then copied to
-    /// the destination before the temporary is returned.
+    /// The mask pass reads _FilterTex and writes to a second temporary; the result is then copied to
+    /// the destination before the temporaries are returned.
     /// </summary>
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
@@ -98,9 +102,11 @@ public class MaskTintEffect : MonoBehaviour
         material.SetTexture("_FilterTex", filterBuffer);
         material.SetFloat("_InvertMask", invertMask ? 1 : 0);
         material.SetFloat("_MirrorMask", mirrorMask ? 1 : 0);
-        Graphics.Blit(source, filterBuffer, material);
+        RenderTexture resultBuffer = RenderTexture.GetTemporary(source.width, source.height);
+        Graphics.Blit(source, resultBuffer, material);
 
-        Graphics.Blit(filterBuffer, destination);
+        Graphics.Blit(resultBuffer, destination);
+        RenderTexture.ReleaseTemporary(resultBuffer);
         RenderTexture.ReleaseTemporary(filterBuffer);
     }
 }
