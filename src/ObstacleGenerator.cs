@@ -272,6 +272,7 @@ public class ObstacleGenerator {
         // The ground timer is reloaded only on a tile that arrives once it has run out, so the gap
         // between ground spikes is at least the rolled time and grows with tile spacing. Tiles
         // during the global delay are skipped.
+        if (_mode == OBSTACLE_SPAWN_MODE.NONE) return;
         if (_globalSpawnDelay > 0) return;
 
         if (_groundObsTimer <= 0) {

@@ -214,7 +214,10 @@ public class GameplayTests
 	{
 		Launch game = worldSelect();
 		Dictionary<EVENT, int> events = listen();
-		game.run( "click 96 463", "wait 16" );
+		game.run( "click 96 463", "wait 4" );
+		// Spawning is off through the fly-in and the tutorial: no ground spike is placed.
+		Assert.All( (Obstacle[])get( get( generator( game ), "_obstacles" ), "_activeObstacles" ), pObstacle => Assert.Null( pObstacle ) );
+		game.run( "wait 12" );
 		TileGenerator tiles = generator( game );
 		Assert.Equal( 1, events[EVENT.EVENT_TUTORIAL_START] );
 		Assert.True( tiles.tutorial );
