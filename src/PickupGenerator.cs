@@ -804,7 +804,7 @@ public class PickupGenerator
 				float offsetMax = j == (numRows - 1) ? 0f : 37.5f;
 				makeBoostPickup(asset,
 								pStartX - numColumns * 0.5f * size + i * size,
-								pStartY - size + RalnoTec.instance.random.getRandomFloat(offsetMin, offsetMax) * j - (float)i / (float)(numColumns - 1) * shiftY * dir);
+								pStartY + RalnoTec.instance.random.getRandomFloat(offsetMin, offsetMax) - size * j - (float)i / (float)(numColumns - 1) * shiftY * dir);
 			}
 		}
 	}
