@@ -179,7 +179,7 @@ public class PlayerMilesMerc : Player
 			{
 				setCurrentAnimation("merc_jump_down");
 			}
-			else if (_currentAnimation != "merc_jump_up" || _currentAnimation != "merc_jump_idle")
+			else if (_currentAnimation != "merc_jump_up" && _currentAnimation != "merc_jump_idle")
 			{
 				setCurrentAnimation("merc_jump_up");
 			}

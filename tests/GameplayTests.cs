@@ -45,6 +45,9 @@ public class GameplayTests
 		game.run( "wait 4" );
 		Assert.Contains( "BRIEFING VO IS OVER!", game.log );
 		Assert.Equal( PLAYER_MODE.MILES_ON_MERC_NORMAL, player.mode );
+		// Held, the jump rises through its first pose into the one that then holds.
+		game.run( "hold Space 1" );
+		Assert.Equal( "merc_jump_idle", get( player, "_currentAnimation" ) );
 
 		TileGenerator tiles = generator( game );
 		for( int i = 0; i < 120 && world( game ) != null; i++ )
