@@ -529,7 +529,9 @@ public class ScreenEndGame : ScreenBase {
         case INPUT_PHASE.UP:
           switch(pInput) {
           case INPUT_TYPE.INPUT_ESCAPE:
-            _returnToWorldSelect();
+            if(_endState != END_STATE.CLOSING && _endState != END_STATE.LOADING) {
+              _returnToWorldSelect();
+            }
             break;
           case INPUT_TYPE.INPUT_MOUSE:
             // Leaves a tap on the skip button to that button's own handler, so one tap does not
@@ -566,9 +568,9 @@ public class ScreenEndGame : ScreenBase {
 
   protected void _onButtonRetryClick(WMEvent pEvent)
   {
-    // The LOADING check stops retry from firing twice. Retry is not blocked during CLOSING, so the
-    // state can still change to LOADING after the menu was chosen.
-    if(_isOnTop == false || _state != SCREEN_STATE.OPEN || _tweenState != TWEEN_STATE.IDLE || _endState == END_STATE.LOADING) { return; }
+    // The LOADING check stops retry from firing twice. The CLOSING check stops the state from
+    // changing to LOADING after the menu was chosen.
+    if(_isOnTop == false || _state != SCREEN_STATE.OPEN || _tweenState != TWEEN_STATE.IDLE || _endState == END_STATE.LOADING || _endState == END_STATE.CLOSING) { return; }
     _setEndState(END_STATE.LOADING);
   }
 
