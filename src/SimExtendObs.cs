@@ -108,10 +108,10 @@ public class SimExtendObs : Obstacle
 		float yoff2 = sin * -_shaftDist * 2;
 
 		float ratio = 0;
-		// Five samples run from +_shaftDist and step toward -_shaftDist, from ratio 0 up to 0.8.
+		// Six samples run from +_shaftDist and step to -_shaftDist, from ratio 0 up to 1.
 		// Each sample hits within 50 units. For example, with a distance of 100 the points lie at
-		// +100, +60, +20, -20 and -60.
-		for ( float i = 0; i < checks; i++ )
+		// +100, +60, +20, -20, -60 and -100.
+		for ( float i = 0; i <= checks; i++ )
 		{
 			ratio = i / checks;
 
