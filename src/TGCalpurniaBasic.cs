@@ -122,14 +122,13 @@ public class TGCalpurniaBasic : TileGenerator
 			_targetDarkAlpha += dt * _darknessMult;
 
 			// While the player glows, both floor and target drop to zero, so darkness fades fully;
-			// when the glow ends the floor returns to 0.35.
+			// when the glow ends the floor returns to 0.85 under a ceiling, else 0.35.
 			if (_player.glow) {
 				_minDarkAlpha = 0;
 				_targetDarkAlpha = 0;
 			} else {
-				// This resets the floor to 0.35 even under a ceiling, where the earlier branch set
-				// it to 0.85.
-				_minDarkAlpha = 0.35f;
+				// The floor follows the ceiling state: 0.85 under a ceiling, otherwise 0.35.
+				_minDarkAlpha = _underCeilingDark ? 0.85f : 0.35f;
 			}
 			if (_targetDarkAlpha > _maxDarkAlpha) {
 				_targetDarkAlpha = _maxDarkAlpha;
