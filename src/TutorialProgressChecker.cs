@@ -68,9 +68,14 @@ public class TutorialProgressChecker
 	public void tutorialStart(Player player, ObstacleGenerator obstacles, PickupGenerator pickups)
 	{
 		// The type is read per start, so one checker can run several tutorials; _phase and
-		// counters are not reset here, though.
+		// counters are reset here as well.
 		_type = (TUTORIAL_TYPE)RalnoTec.instance.getInt(CLOUD.INT_TUTORIAL_TYPE);
 		_complete = false;
+		_playerAirTimer = 0;
+		_jumps = 0;
+		_rangsThrown = 0;
+		_rangsCaught = 0;
+		_phase = 0;
 
 		switch (_type)
 		{
