@@ -30,6 +30,7 @@ public class WMAssetManager
 	private int _filesToLoad;
 	private WMLoader _loader;
 	private WMEventDispatcher.EventDelegate _callback;
+	private List<WMEventDispatcher.EventDelegate> _pendingCallbacks = new List<WMEventDispatcher.EventDelegate>();
 
 	private List<string> _assetsToLoad;
 	private int _filesLoadingCurrently;
@@ -157,9 +158,10 @@ public class WMAssetManager
 
 		if (pCallback != null)
 		{
-			// Only one callback is kept; a later non-null callback replaces this field, but the
-			// earlier one stays registered with the dispatcher.
+			// A later non-null callback replaces this field; every registered callback is also kept
+			// in a list so all of them are removed when the batch completes.
 			_callback = pCallback;
+			_pendingCallbacks.Add(pCallback);
 			_dispatcher.addEventListener(EVENT.EVENT_ALL_LOAD_COMPLETE, _callback);
 		}
 
@@ -235,8 +237,8 @@ public class WMAssetManager
 		foreach(string s in container.ids)
 		{
 			// Every id of the container maps to the same pair, so unloading any one id removes
-			// them all. Add throws on a duplicate id.
-			_loadedAssets.Add(s, container);
+			// them all. A duplicate id is mapped to the newest pair.
+			_loadedAssets[s] = container;
 		}
 
 		_onLoadComplete();
@@ -432,7 +434,11 @@ public class WMAssetManager
 			{
 				if (filesToLoadTemp == _filesToLoad)
 				{
-					_dispatcher.removeEventListener(EVENT.EVENT_ALL_LOAD_COMPLETE, _callback);
+					foreach(WMEventDispatcher.EventDelegate cb in _pendingCallbacks)
+					{
+						_dispatcher.removeEventListener(EVENT.EVENT_ALL_LOAD_COMPLETE, cb);
+					}
+					_pendingCallbacks.Clear();
 				}
 			}
 		}
