@@ -207,10 +207,10 @@ public class WMLine
 	}
 	
 	public WMLine projectOntoLine(WMLine pLine) {
-		float a = pLine.vector.dot(this.vector.normalizeCopy()); 
-		// Pythagoras: the offset along the normal is sqrt(len² - a²), where a is the part of pLine
-		// along this line.
-		return new WMLine().to(pLine.p0, pLine.p1.addPointCopy(this._normal.copyAndResize(Mathf.Sqrt(pLine.length * pLine.length - a * a))));
+		// The signed part of pLine along the normal is removed from its end, leaving only the part
+		// of pLine along this line.
+		float b = pLine.vector.dot(this._normal);
+		return new WMLine().to(pLine.p0, new WMPoint(pLine.p1.x - this._normal.x * b, pLine.p1.y - this._normal.y * b, pLine.p1.z));
 	}
 	
 	public bool testPointSegmentIntercept(WMPoint pPoint, bool pDebug=false) {
