@@ -103,8 +103,8 @@ public class WMLocalization
             _data.Add(
                 stringNode.Attributes.GetNamedItem("id").InnerText,
                 new WMLocalizedData(
-                    stringNode.Attributes.GetNamedItem("fontName").InnerText, float.Parse(stringNode.Attributes.GetNamedItem("fontScale").InnerText),
-                    float.Parse(stringNode.Attributes.GetNamedItem("offsetX").InnerText), float.Parse(stringNode.Attributes.GetNamedItem("offsetY").InnerText),
+                    stringNode.Attributes.GetNamedItem("fontName").InnerText, float.Parse(stringNode.Attributes.GetNamedItem("fontScale").InnerText, System.Globalization.CultureInfo.InvariantCulture),
+                    float.Parse(stringNode.Attributes.GetNamedItem("offsetX").InnerText, System.Globalization.CultureInfo.InvariantCulture), float.Parse(stringNode.Attributes.GetNamedItem("offsetY").InnerText, System.Globalization.CultureInfo.InvariantCulture),
                     stringNode.InnerText));
         }
     }
