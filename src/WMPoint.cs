@@ -187,7 +187,7 @@ public class WMPoint : WMData<PROPERTY>
     
 	public WMPoint copyAndResize(float pLen)
 	{
-		if (pLen==0) {
+		if (pLen==0 || this._length==0) {
             return new WMPoint(0, 0, 0);
 		}
         // Scales by pLen over the current length; e.g. (3,4) with pLen 10 gives (6,8).
@@ -289,7 +289,7 @@ public class WMPoint : WMData<PROPERTY>
 			return 0;
 		}
 		// Result is 0..180 degrees, using xy only while the lengths include z.
-		return 180/Mathf.PI * Mathf.Acos((pPoint.x*x + pPoint.y*y)/(pPoint.length*length));
+		return 180/Mathf.PI * Mathf.Acos(Mathf.Clamp((pPoint.x*x + pPoint.y*y)/(pPoint.length*length), -1f, 1f));
 	}
 	
 	public float dot(WMPoint pVector)
