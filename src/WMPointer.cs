@@ -252,7 +252,7 @@ public class WMPointer
         this._delta.toPoint(this._current);
         this._delta.subtractPoint(this._last);
 
-        _deltaLine.to(_origin, _current);
+        _deltaLine.endToPoint(_current);
         // The start point is kept and only the end follows current.
         this._motionDelta.to(_motionDelta.p1, _current);
     }
@@ -264,7 +264,7 @@ public class WMPointer
 
         _timer -= dt;
 
-        // Every 0.2 s the origin moves to current. The next move sets it back to the press origin.
+        // Every 0.2 s the origin moves to current. Moves only update the end.
         if (_timer < 0)
         {
             _timer = _DELTA_TIMEOUT;
