@@ -57,7 +57,7 @@ public class WMRandom
 	}
 	
 	public int getRandomInt(int pMin, int pMax, string pSession="") {
-		return Mathf.FloorToInt(getRandomFloat(pMin, pMax, pSession));
+		return Mathf.Min(Mathf.FloorToInt(getRandomFloat(pMin, pMax, pSession)), pMax);
 	}
 	
 	public string getRandomString(int pLen, string pChars="", string pSession="") {

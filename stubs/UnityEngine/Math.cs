@@ -207,6 +207,7 @@ namespace UnityEngine
 		public static float Sqrt(float pF) { return (float)Math.Sqrt(pF); }
 		public static float Abs(float pF) { return Math.Abs(pF); }
 		public static float Min(float pA, float pB) { return pA < pB ? pA : pB; }
+		public static int Min(int pA, int pB) { return pA < pB ? pA : pB; }
 		public static float Max(float pA, float pB) { return pA > pB ? pA : pB; }
 		public static float Floor(float pF) { return (float)Math.Floor(pF); }
 		public static int FloorToInt(float pF) { return (int)Math.Floor(pF); }
