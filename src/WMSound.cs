@@ -268,15 +268,21 @@ public class WMSound
     }
     public void stopMusic()
     {
-        _music.stop();
+        if (_music != null)
+        {
+            _music.stop();
+        }
     }
     public void pauseMusic()
     {
-        _music.pause();
+        if (_music != null)
+        {
+            _music.pause();
+        }
     }
     public void resumeMusic()
     {
-        if (!_mutedMusic)
+        if (!_mutedMusic && _music != null)
         {
             _music.play();
         }
