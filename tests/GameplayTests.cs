@@ -104,7 +104,7 @@ public class GameplayTests
 		{
 			play( game, i );
 		}
-		game.run( "click 480 350", "wait 3" );
+		game.run( "wait 1", "click 480 350", "wait 3" );
 		Assert.Contains( "button mm_missions_button_thurio_1", game.show() );
 		Assert.Null( world( game ) );
 	}

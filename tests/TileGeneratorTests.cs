@@ -34,6 +34,7 @@ public class TileGeneratorTests
 
 		// A gap wider than the screen keeps its left cliff, from which the far side is measured.
 		_until( game, () => !tiles.inGap );
+		GameplayTests.set( tiles, "_biomeDistance", float.MaxValue );
 		GameplayTests.set( tiles, "_gapBaseDist", 4000f );
 		GameplayTests.set( tiles, "_gapChance", 1f );
 		GameplayTests.set( tiles, "_gapCooldown", 0f );
@@ -49,6 +50,7 @@ public class TileGeneratorTests
 	{
 		Launch game = _level( 1 );
 		TileGenerator tiles = GameplayTests.generator( game );
+		GameplayTests.set( tiles, "_gapChance", 1f );
 		_until( game, () => tiles.inGap );
 		WorldTile cliff = (WorldTile)GameplayTests.get( tiles, "_lastTile" );
 		float width = (float)GameplayTests.get( tiles, "_gapDist" );
