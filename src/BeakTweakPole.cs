@@ -20,16 +20,12 @@ public class BeakTweakPole : PooledWorldElement
 		hitRange = 100;
 		grabbed = false;
 
-		_pole = addElement(new Element(ASSET.thurio_lamp_post));
-		_pole.pos.y = 80;
-		_pole.pos.z = 20;
-
 		_icon = addElement(new Element(ASSET.beaktweak_icon));
 		_icon.pos.z = -10;
 
 
 
-		// The planet picks which pole asset is added after the default one.
+		// The planet picks which pole asset is added.
 		PLANET currentPlanet = (PLANET)RalnoTec.instance.getInt(CLOUD.INT_PLANET);
 		switch (currentPlanet)
 		{

@@ -158,6 +158,11 @@ public class PaidPlanetTests
 			RalnoTec.instance.dispatcher.addEventListener( EVENT.EVENT_METEOR_SPAWN, e => meteors++ );
 			_play( game, 130 );
 			Assert.IsType<TGSpaceSim>( _tiles( game ) );
+			// Each beak tweak pole holds its icon and the one pole of the planet.
+			foreach( PooledWorldElement pole in ((ElementPool)_get( _tiles( game ), "_beakTweakPoles" )).pool )
+			{
+				Assert.Equal( 2, ((System.Collections.IList)_get( pole, "_children" )).Count );
+			}
 			Assert.True( meteors > 0 );
 			Assert.Contains( "ADDING BOOST RINGS", game.log );
 		}
