@@ -101,7 +101,7 @@ public class TGCalandraWater : TGCalandraBasic
 			// special check for geyser
 			if (biome != BIOME.TRANSITION_FLAT
 				&& !_splitPath
-				&& _specialTileDist <= _specialTileDist * 0.25f && _mode == TILE_MODE.MERC &&
+				&& _specialTileDist <= _specialTileDistMax * 0.25f && _mode == TILE_MODE.MERC &&
 				_spawnGeyserCooldown <= 0.0f)
 			{
 				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL)

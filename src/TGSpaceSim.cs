@@ -79,9 +79,8 @@ public class TGSpaceSim : TileGenerator
 		TILE_TYPE next = base.getNextTileType(lastTile);
 
 		if (next == TILE_TYPE.FLAT) {
-			// _specialTileDist <= _specialTileDist * 0.25 holds only when the distance is zero or
-			// negative, so a geyser is considered only after the special-tile distance runs out.
-			if (biome != BIOME.TRANSITION_FLAT && !_splitPath && _specialTileDist <= _specialTileDist * 0.25f && _mode == TILE_MODE.MERC ) {
+			// A geyser is considered once the special-tile distance is down to its last quarter.
+			if (biome != BIOME.TRANSITION_FLAT && !_splitPath && _specialTileDist <= _specialTileDistMax * 0.25f && _mode == TILE_MODE.MERC ) {
 				if (_player.mode == PLAYER_MODE.MILES_BLASTBOARD || _player.mode == PLAYER_MODE.MILES_ON_MERC_NORMAL) {
 					if (_spawnGeyserCooldown <= 0) {
 						_specialTileDist = _specialTileDistMax;

@@ -57,7 +57,7 @@ public class TGThurioGeyser : TGThurioBasic
 		if ( type == TILE_TYPE.FLAT &&
 			biome != BIOME.TRANSITION_FLAT &&
 			!_splitPath &&
-			_specialTileDist <= _specialTileDist * 0.25f &&
+			_specialTileDist <= _specialTileDistMax * 0.25f &&
 			 _mode == TILE_MODE.MERC &&
 			_spawnGeyserCooldown <= 0 )
 		{

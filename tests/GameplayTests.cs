@@ -252,8 +252,8 @@ public class GameplayTests
 		}
 		Launch game = new Launch( data );
 		game.run( "wait 1", "press Space", "press Escape", "wait 3" );
-		UnityEngine.Random.seed = 20;
-		typeof( WMRandom ).GetField( "_random", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( RalnoTec.instance.random, new System.Random( 20 ) );
+		UnityEngine.Random.seed = 21;
+		typeof( WMRandom ).GetField( "_random", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( RalnoTec.instance.random, new System.Random( 21 ) );
 		return game;
 	}
 

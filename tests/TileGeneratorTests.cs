@@ -66,6 +66,21 @@ public class TileGeneratorTests
 	}
 
 	[Fact]
+	public void OnTheMercAGeyserMayComeOnceTheSpecialDistanceIsDownToItsLastQuarter()
+	{
+		Launch game = _level( 9 );
+		ConstantsApp.OPTION_INFINITY_HEALTH = true;
+		TileGenerator tiles = GameplayTests.generator( game );
+		Func<int> geysers = () => game.log.Split( "Makin a geyser!" ).Length;
+		_until( game, () => !(bool)GameplayTests.get( tiles, "_splitPath" ) );
+		int before = geysers();
+		GameplayTests.set( tiles, "_specialTileDist", 700f );
+		GameplayTests.set( tiles, "_spawnGeyserCooldown", 0f );
+		_until( game, () => geysers() > before || (float)GameplayTests.get( tiles, "_specialTileDist" ) <= 0 );
+		Assert.True( geysers() > before );
+	}
+
+	[Fact]
 	public void SetPiecesSpawnAtTheRightEdgeAtTheirDistanceAndTheEndPieceAtTheMissionDistance()
 	{
 		Launch game = _level( 1 );
